@@ -677,11 +677,11 @@ namespace WindowsFormsApplication1
                 // the same case.
                 return 1;
             }
-            // The output name comes from a case-sensitive Replace that removes every ".gz", e.g.
-            // "a.gz.gz" becomes "a".
+            // The output name is the input less its last three characters, the ".gz" (any case)
+            // that the check below requires, e.g. "a.gz.gz" becomes "a.gz" and "UP.GZ" becomes "UP".
             string tuisekisaki_name = name1;
             //解凍後のファイル名作成
-            string kaitouname = name1.Replace(".gz", "");
+            string kaitouname = name1.Substring(0, Math.Max(0, name1.Length - 3));
 
             //拡張子チェック
             if (!tuisekisaki_name.ToLower().EndsWith(".gz"))
@@ -775,6 +775,8 @@ namespace WindowsFormsApplication1
                     break;
                 }
             }
+            //前のリストの残り行を消す
+            Array.Clear(hairetu, cnt1, hairetu.Length - cnt1);
             //作り直し
             cnt1 = 0;
             cnt2 = 0;
