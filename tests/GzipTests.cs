@@ -149,6 +149,15 @@ namespace GzipTests
         }
 
         [Test]
+        public void Compress_UsesAPathTypedIntoTheBox()
+        {
+            string a = write("typed.txt", "typed");
+            field<TextBox>("txtyomikomi").Text = a;
+            click("btnasyuku");
+            Assert.AreEqual("typed", read_gz(a + ".gz"));
+        }
+
+        [Test]
         public void Compress_WithNoFileChosen_ShowsErrorAndWritesNothing()
         {
             typeof(GZIPメイン).GetField("yomikomi_name", Any).SetValue(null, null);
@@ -173,6 +182,17 @@ namespace GzipTests
             click("btnkaitou");
             CollectionAssert.AreEqual(new[] { ErrorCaption, ErrorCaption }, captions);
             Assert.AreEqual(1, Directory.GetFileSystemEntries(dir).Length);
+        }
+
+        [Test]
+        public void Decompress_OfDataThatIsNotGzip_KeepsTheExistingFile()
+        {
+            string a = write("a.txt", "keep");
+            drop(write("a.txt.gz", "not gzip"));
+            click("btnkaitou");
+            CollectionAssert.AreEqual(new[] { ErrorCaption }, captions);
+            Assert.AreEqual("keep", File.ReadAllText(a));
+            Assert.AreEqual(2, Directory.GetFileSystemEntries(dir).Length);
         }
 
         [Test]
@@ -218,6 +238,22 @@ namespace GzipTests
             Assert.IsFalse(File.Exists(Path.Combine(dir, "three.txt")));
             Assert.AreEqual("1", field<Label>("lblatusu").Text);
             CollectionAssert.AreEqual(new[] { two, three },
+                File.ReadAllLines(Path.Combine(dir, "じぃ～じっぷ異常終了リスト.txt"), Sjis));
+        }
+
+        [Test]
+        public void ListCompress_OfTheLargestList_SavesEveryLine()
+        {
+            string[] lines = new string[500000];
+            for (int i = 0; i < lines.Length; i++)
+            {
+                lines[i] = Path.Combine(dir, "missing" + i);
+            }
+            field<CheckBox>("chklist").Checked = true;
+            drop(write_list("list.txt", lines));
+            click("btnasyuku");
+            CollectionAssert.AreEqual(new[] { ErrorCaption, ErrorCaption, AskCaption }, captions);
+            CollectionAssert.AreEqual(lines,
                 File.ReadAllLines(Path.Combine(dir, "じぃ～じっぷ異常終了リスト.txt"), Sjis));
         }
 

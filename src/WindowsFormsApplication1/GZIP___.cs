@@ -32,8 +32,8 @@ namespace WindowsFormsApplication1
         //実行結果格納変数
         static int trb_fg = 0;
         //リスト用１行ごとの配列変数
-        //リストに記載されるファイルの最大行に合わせる
-        static string[] Fdata = new string[500000];
+        //リストに記載されるファイルの最大行に合わせる（＋終端のnull用に1つ）
+        static string[] Fdata = new string[500001];
         //"コンテナに必要なデザイナ変数です。
         private System.ComponentModel.IContainer components = null;
         //異常終了時に継続してリストUPを続けるか判断用
@@ -99,6 +99,7 @@ namespace WindowsFormsApplication1
             this.txtyomikomi.Name = "txtyomikomi";
             this.txtyomikomi.Size = new System.Drawing.Size(167, 19);
             this.txtyomikomi.TabIndex = 1;
+            this.txtyomikomi.TextChanged += new System.EventHandler(this.txtyomikomi_TextChanged);
             // 
             // btnhiraku
             // 
@@ -296,6 +297,16 @@ namespace WindowsFormsApplication1
                 //メインメソッド用で使う
                 yomikomi_name = openFileDialog1.FileName;
             }
+        }
+
+        /// <summary>
+        ///   ファイル名テキストボックスの入力・編集をメインメソッド用に反映する
+        /// </summary>
+        /// <param name="sender">イベント元のオブジェクト</param>
+        /// <param name="e">イベント情報</param>
+        private void txtyomikomi_TextChanged(object sender, EventArgs e)
+        {
+            yomikomi_name = txtyomikomi.Text;
         }
 
         /// <summary>
@@ -682,6 +693,8 @@ namespace WindowsFormsApplication1
             string tuisekisaki_name = name1;
             //解凍後のファイル名作成
             string kaitouname = name1.Substring(0, Math.Max(0, name1.Length - 3));
+            //解凍中は同じフォルダの一時ファイルに書く
+            string ichiji_name = kaitouname + "." + Path.GetRandomFileName();
 
             //拡張子チェック
             if (!tuisekisaki_name.ToLower().EndsWith(".gz"))
@@ -700,11 +713,12 @@ namespace WindowsFormsApplication1
             try
             {
                 // Data that is not valid gzip throws from Read inside the loop, and the catch
-                // below turns that into 1.
+                // below turns that into 1; an existing output file is replaced only after the
+                // whole input has been read.
                 using (FileStream fsread = new FileStream(tuisekisaki_name,
                            FileMode.Open, FileAccess.Read))
                 using (GZipStream gz_fs = new GZipStream(fsread, CompressionMode.Decompress))
-                using (FileStream fswrite = new FileStream(kaitouname, FileMode.Create))
+                using (FileStream fswrite = new FileStream(ichiji_name, FileMode.Create))
                 {
 
                     //読み込んでしまおう
@@ -715,10 +729,18 @@ namespace WindowsFormsApplication1
                         fswrite.Write(Fdata1, 0, len);
                     }
                 }
+                //最後まで解凍できたら解凍後のファイル名に置き換える
+                File.Delete(kaitouname);
+                File.Move(ichiji_name, kaitouname);
             }
             //エラー終了時
             catch
             {
+                //途中までの一時ファイルは消す
+                if (File.Exists(ichiji_name))
+                {
+                    File.Delete(ichiji_name);
+                }
                 return 1;
             }
             return 0;
@@ -767,8 +789,8 @@ namespace WindowsFormsApplication1
                 if (cnt2 >= 500000)
                 {
                     // At 500000 lines reading stops, the remaining lines are ignored and 0 is
-                    // still returned. The last index written is 499999, which fits the 500000-slot
-                    // array.
+                    // still returned. The last index written is 499999; slot 500000 stays null and
+                    // ends the loops that walk the array.
                     MessageBox.Show("読み込み最大行を超えました\n最大行数 500000行",
                                  "じ～じっぷくん えらぁ～");
                     //抜ける
