@@ -282,7 +282,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         ///   "開く..." ボタン処理
-        /// /// </summary>
+        /// </summary>
         /// <param name="sender">イベント元のオブジェクト</param>
         /// <param name="e">イベント情報</param>
         private void btnhiraku_Click(object sender, EventArgs e)
@@ -311,7 +311,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         ///  圧縮ボタンよりメインメソッド部
-        /// /// </summary>
+        /// </summary>
         /// <param name="sender">イベント元のオブジェクト</param>
         /// <param name="e">イベント情報</param>
         private void btnasyuku_Click(object sender, EventArgs e)
@@ -483,7 +483,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         ///  解凍ボタンよりメインメソッド部
-        /// /// </summary>
+        /// </summary>
         /// <param name="sender">イベント元のオブジェクト</param>
         /// <param name="e">イベント情報</param>
         private void btnkaitou_Click(object sender, EventArgs e)
@@ -631,7 +631,7 @@ namespace WindowsFormsApplication1
         }
         /// <summary>
         /// 圧縮実行用メソッド
-        /// /// </summary>
+        /// </summary>
         /// <param name="name1">入力されたファイル名</param>
         private int asyuku_kaisi(string name1)
         {
@@ -677,7 +677,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         /// 解凍実行用メソッド
-        /// /// </summary>
+        /// </summary>
         /// <param name="name1">入力されたファイル名</param>
         private int kaitou_kaisi(string name1)
         {
@@ -809,7 +809,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         /// リストダウンするメソッド
-        /// /// </summary>
+        /// </summary>
         /// <param name="file_name">出力ファイル名</param>
         /// <param name="hairetu">ファイル名の配列</param>
         /// <param name="cnt1">書き出しを始める行</param>
@@ -849,7 +849,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         ///   メッセージボックス表示用
-        /// /// </summary>
+        /// </summary>
         /// <param name="mess1">メッセージ本文</param>
         /// <param name="title1">メッセージタイトル</param>
         private void message_call(string mess1, string title1)
@@ -861,7 +861,7 @@ namespace WindowsFormsApplication1
 
         /// <summary>
         ///   起動時のボタンとかオフ
-        /// /// </summary>
+        /// </summary>
         /// <param name="txt_name">起動ボタンに合わせて名前変える</param>
         private void ilock_kaisi(string txt_name)
         {

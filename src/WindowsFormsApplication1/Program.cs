@@ -10,7 +10,7 @@ namespace WindowsFormsApplication1
     {
         /// <summary>
         /// アプリケーションのメイン エントリ ポイントです。
-        /// /// </summary>
+        /// </summary>
         [STAThread]
         static void Main()
         {
