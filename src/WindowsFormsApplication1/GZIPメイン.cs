@@ -896,7 +896,7 @@ namespace WindowsFormsApplication1
             atucnt = 0;
             sakucnt = 0;
             // listup_fg goes back to OFF so a later failure does not inherit the save prompt.
-            listup_fg = 0;
+            listup_fg = OFF;
         }
 
         /// <summary>
